@@ -11,8 +11,7 @@ public class Finish : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other){
-		// This tag is "Zombie" with a capital Z, while other scripts test for "zombie".
-		if(other.gameObject.tag == "Zombie") {
+		if(other.gameObject.tag == "zombie") {
 			Debug.Log("You lose");
 			_char.isRun = false;
 			_char.animation.Stop("run");
