@@ -7,26 +7,27 @@ using Xunit;
 // The stand-in keeps the scene, the time and PlayerPrefs in statics.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class GameTests
+public class GameTests : IDisposable
 {
     private readonly StringWriter output = new StringWriter();
+    private readonly string dataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
     public GameTests() => Console.SetOut(output);
 
-    private static string NewDataPath() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+    public void Dispose() => Directory.Delete(dataPath, true);
 
     // Plays from the menu into scene 2, built at the end of the last step.
-    private static void LoadGame(string dataPath = null)
+    private void LoadGame()
     {
-        Host.Begin(dataPath ?? NewDataPath());
+        Host.Begin(dataPath);
         Host.Run("LoadInGame");
         Host.Wait(0.52f);
     }
 
     // Plays on until the loading object is gone and the run has just started.
-    private static void StartRun(string dataPath = null)
+    private void StartRun()
     {
-        LoadGame(dataPath);
+        LoadGame();
         Host.Wait(2.02f);
     }
 
@@ -43,7 +44,7 @@ public class GameTests
     [Fact]
     public void SoundIsOnAtFirstStartAndStopAudioTogglesItMutingFromTheNextFrame()
     {
-        Host.Begin(NewDataPath());
+        Host.Begin(dataPath);
         Assert.Equal(1, PlayerPrefs.GetInt("audio"));
         Host.Run("stopAudio");
         Assert.Contains("audio plays click", output.ToString());
@@ -63,7 +64,7 @@ public class GameTests
     [Fact]
     public void HelpShowsAndHidesAndAnUnknownCommandIsSaid()
     {
-        Host.Begin(NewDataPath());
+        Host.Begin(dataPath);
         Host.Run("ShowHelp");
         Assert.True(Host.help.activeSelf);
         Host.Run("HideHelp");
@@ -75,7 +76,7 @@ public class GameTests
     [Theory, InlineData(true), InlineData(false)]
     public void PlayLoadsSceneOneAfterHalfASecondWithSoundOnOrOffAndKeepsTheLoadingObject(bool soundOn)
     {
-        Host.Begin(NewDataPath());
+        Host.Begin(dataPath);
         if (!soundOn) Host.Run("stopAudio");
         Host.Run("LoadInGame");
         Host.Wait(0.48f);
@@ -124,13 +125,12 @@ public class GameTests
     [Fact]
     public void MeterShowsTheDistanceAndOnlyABeatenBestIsSavedForTheNextStart()
     {
-        string dataPath = NewDataPath();
-        StartRun(dataPath);
+        StartRun();
         Host.Wait(3);
         Assert.Equal("6 meter", Host.meter.text);
         Assert.Equal(6, PlayerPrefs.GetFloat("current"));
 
-        StartRun(dataPath);
+        StartRun();
         Host.Wait(1);
         Assert.Equal(2, PlayerPrefs.GetFloat("current"));
         Assert.Equal(6, PlayerPrefs.GetFloat("Player Score"));
@@ -281,7 +281,6 @@ public class GameTests
     [Fact]
     public void SpaceSavesAPngNamedByTheTime()
     {
-        string dataPath = NewDataPath();
         Host.Begin(dataPath);
         Host.Run("key Space");
         string file = Assert.Single(Directory.GetFiles(dataPath, "*.png"));
