@@ -12,7 +12,6 @@ using UnityEngine.UI;
 public static class Host
 {
     // What the status line shows of the loaded scene.
-    public static MenuManager menu;
     public static GameObject help, backgroundSound;
     public static ControlPlayer player;
     public static GameObject pausePanel, failDialog;
@@ -55,7 +54,8 @@ public static class Host
 
     public static void Wait(float seconds)
     {
-        for (int i = 0; i < Math.Round(seconds / Engine.StepSeconds); i++) Engine.Step();
+        double steps = Math.Round(seconds / Engine.StepSeconds);
+        for (int i = 0; i < steps; i++) Engine.Step();
     }
 
     // Calls a public handler of an active script, as that scene's UI button would.
@@ -109,7 +109,7 @@ public static class Host
 
     private static void BuildMenu()
     {
-        menu = Make("menu").AddComponent<MenuManager>();
+        MenuManager menu = Make("menu").AddComponent<MenuManager>();
         menu._help = help = Make("help panel", active: false);
         menu.eventButton = new AudioClip("click");
         menu.eventBG = new AudioClip("background music");

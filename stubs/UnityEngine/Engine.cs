@@ -47,24 +47,21 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            foreach (MonoBehaviour m in Scripts().Where(m => !m.started))
+            // Each script is checked again when its turn comes, as an earlier one may hide or destroy it.
+            foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>().Where(m => !m.started && Live(m)))
             {
                 m.started = true;
                 Call(m, "Start");
             }
-            foreach (MonoBehaviour m in Scripts().Where(m => m.started)) Call(m, "FixedUpdate");
+            foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.started)) Call(m, "FixedUpdate");
             Triggers();
-            foreach (MonoBehaviour m in Scripts().Where(m => m.started)) Call(m, "Update");
-            foreach (var c in coroutines.Where(c => c.due <= frame).ToList())
-            {
-                coroutines.Remove(c);
-                if (c.owner.gameObject) Resume(c.owner, c.routine);
-            }
-            foreach (var d in destroys.Where(d => d.due <= frame).ToList())
-            {
-                destroys.Remove(d);
-                Remove(d.obj);
-            }
+            foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.started)) Call(m, "Update");
+            // A routine resumed here waits at least one more frame, so it is not due again in this one.
+            var dueCoroutines = coroutines.Where(c => c.due <= frame).ToList();
+            coroutines.RemoveAll(c => c.due <= frame);
+            foreach (var c in dueCoroutines.Where(c => c.owner.gameObject)) Resume(c.owner, c.routine);
+            foreach (var d in destroys.Where(d => d.due <= frame)) Remove(d.obj);
+            destroys.RemoveAll(d => d.due <= frame);
             foreach (Animation a in Object.FindObjectsOfType<Animation>()) a.Advance(Time.deltaTime);
             keysDown.Clear();
             LoadPendingLevel();
@@ -95,9 +92,7 @@ namespace UnityEngine
             buildScene(Application.loadedLevel);
         }
 
-        // The scripts of active objects, each checked again when its turn comes.
-        private static IEnumerable<MonoBehaviour> Scripts() =>
-            Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.gameObject.activeSelf && m.gameObject);
+        private static bool Live(MonoBehaviour m) => m.gameObject.activeSelf && m.gameObject;
 
         private static void Triggers()
         {
@@ -109,17 +104,23 @@ namespace UnityEngine
                     Collider a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
                     now.Add((a, b));
-                    if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
-                    foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter", b);
-                    foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter", a);
+                    // The scene keeps its order, so a pair always comes in the same order.
+                    if (touching.Contains((a, b))) continue;
+                    Enter(a, b);
+                    Enter(b, a);
                 }
             touching = now;
+        }
+
+        private static void Enter(Collider self, Collider other)
+        {
+            foreach (MonoBehaviour m in self.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter", other);
         }
 
         // The scripts' lifecycle methods are private, so they are found by name.
         private static void Call(MonoBehaviour m, string method, params object[] args)
         {
-            if (!m.gameObject.activeSelf || !m.gameObject) return;
+            if (!Live(m)) return;
             MethodInfo info = m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             info?.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null);
         }

@@ -187,7 +187,10 @@ namespace UnityEngine
         internal void Advance(float dt)
         {
             foreach (AnimationState s in states.Values.Where(s => s.time >= 0f))
-                s.time = s.time + dt * s.speed >= 1f ? -1f : s.time + dt * s.speed;
+            {
+                s.time += dt * s.speed;
+                if (s.time >= 1f) s.time = -1f;
+            }
         }
 
         internal override Component CloneTo(GameObject owner)
