@@ -103,8 +103,7 @@ public class WorldManager : MonoBehaviour {
 
 	public void AudioClick(string name){
 		
-		// Unlike MenuManager, this always plays the click whatever the "audio" setting, and the
-		// object is never destroyed.
+		// Unlike MenuManager, this always plays the click whatever the "audio" setting.
 		GameObject _game = new GameObject();
 		_game.name = name;
 		_game.transform.position = Vector3.zero;
@@ -117,5 +116,6 @@ public class WorldManager : MonoBehaviour {
 		
 		_game.AddComponent<AudioSource>().clip = eventButton;
 		_game.audio.Play();
+		Destroy(_game, 1f);
 	}
 }
