@@ -32,7 +32,6 @@ public class ControlPlayer : MonoBehaviour {
 
 	private Vector3 PlayerMoveDirection = Vector3.zero;
 
-	[SerializeField]
 	void Start() 
 	{
         gamePlaying = false;//Game bat dau, chua play game

@@ -199,9 +199,4 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
-
-    // The scripts put it on a method too.
-    public class SerializeField : Attribute
-    {
-    }
 }
