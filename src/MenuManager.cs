@@ -11,8 +11,8 @@ public class MenuManager : MonoBehaviour
     public GameObject backgroundSound;
 
     //use to play or stop sound 
-    //True if isclick, and False if dissclick
-    private bool isClick;
+    //True if sound is on, and False if it is off
+    private bool isSoundOn;
 
     // Use this for initialization
     void Start()
@@ -26,11 +26,11 @@ public class MenuManager : MonoBehaviour
         if (PlayerPrefs.GetInt("audio") == 1)
         {
             //5 Back ground sewt to play sound
-            isClick = true;
+            isSoundOn = true;
         }
         else if (PlayerPrefs.GetInt("audio") == 0)
         {
-            isClick = false;
+            isSoundOn = false;
         }
         HandleAudioBackground();
     }
@@ -46,9 +46,9 @@ public class MenuManager : MonoBehaviour
     //Process OK
     private void HandleAudioBackground()
     {
-        if (isClick)
+        if (isSoundOn)
             backgroundSound.GetComponent<AudioSource>().mute = false;
-        else if (!isClick)
+        else if (!isSoundOn)
             backgroundSound.GetComponent<AudioSource>().mute = true;
     }
 
@@ -74,18 +74,18 @@ public class MenuManager : MonoBehaviour
     public void stopAudio()
     {
         // When sound is turned on, no click plays; when it is turned off, the click plays first
-        // while isClick is still true.
-        if (!isClick)
+        // while isSoundOn is still true.
+        if (!isSoundOn)
         {
             PlayerPrefs.SetInt("audio", 1);
-            isClick = true;
+            isSoundOn = true;
         }
-        else if (isClick)
+        else if (isSoundOn)
         {
 
             AudioClick("audio");//phat am thanh truoc khi tat
             PlayerPrefs.SetInt("audio", 0);
-            isClick = false;
+            isSoundOn = false;
         }
     }
 
@@ -93,7 +93,7 @@ public class MenuManager : MonoBehaviour
     public void AudioClick(string name)
     {
 
-        if (isClick)
+        if (isSoundOn)
         {//neu chua nhan
 
             // A temporary object at the camera plays the click, and its zero-position test is
@@ -124,7 +124,7 @@ public class MenuManager : MonoBehaviour
             }
 
         }
-        else if (!isClick && name == "play")//neu nhan en bat
+        else if (!isSoundOn && name == "play")//neu nhan en bat
         {
 
             // With sound muted, play still waits the same 0.5 s before loading, so the timing does
