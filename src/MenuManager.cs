@@ -98,25 +98,25 @@ public class MenuManager : MonoBehaviour
 
             // A temporary object at the camera plays the click, and its zero-position test is
             // always true right after being set.
-            GameObject _game = new GameObject();
-            _game.name = name;
-            _game.transform.position = Vector3.zero;
+            GameObject _click = new GameObject();
+            _click.name = name;
+            _click.transform.position = Vector3.zero;
 
-            if (_game.transform.position == Vector3.zero)
+            if (_click.transform.position == Vector3.zero)
             {
 
                 //Camera.mainTag give Tag -> Main Camera
-                _game.transform.position = Camera.main.transform.position;
+                _click.transform.position = Camera.main.transform.position;
 
             }
-            _game.AddComponent<AudioSource>().clip = eventButton;
-            _game.audio.Play();
+            _click.AddComponent<AudioSource>().clip = eventButton;
+            _click.audio.Play();
 
             // The "play" sound object is not destroyed here, because loading the next scene
             // removes it.
             if (name != "play")
             {
-                Destroy(_game, 1f);
+                Destroy(_click, 1f);
             }
             else if (name == "play")
             {

@@ -104,18 +104,18 @@ public class WorldManager : MonoBehaviour {
 	public void AudioClick(string name){
 		
 		// Unlike MenuManager, this always plays the click whatever the "audio" setting.
-		GameObject _game = new GameObject();
-		_game.name = name;
-		_game.transform.position = Vector3.zero;
+		GameObject _click = new GameObject();
+		_click.name = name;
+		_click.transform.position = Vector3.zero;
 		
-		if(_game.transform.position == Vector3.zero){
+		if(_click.transform.position == Vector3.zero){
 
             //Camera.mainTag is setting to mainCamera
-            _game.transform.position = Camera.main.transform.position;
+            _click.transform.position = Camera.main.transform.position;
 		}
 		
-		_game.AddComponent<AudioSource>().clip = eventButton;
-		_game.audio.Play();
-		Destroy(_game, 1f);
+		_click.AddComponent<AudioSource>().clip = eventButton;
+		_click.audio.Play();
+		Destroy(_click, 1f);
 	}
 }
