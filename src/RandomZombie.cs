@@ -18,7 +18,7 @@ public class RandomZombie : MonoBehaviour {
 	private float x_cur;
 	private float y_cur;
 	private float Z_cur;
-	private float Z_Width = 27.800003f;
+	private float X_Width = 27.800003f;
 
 	//Check Player running ?
 	public ControlPlayer _ControlPlayer;
@@ -48,7 +48,7 @@ public class RandomZombie : MonoBehaviour {
 		if(isRandom){
 
 			//Set x,y,z is positon value.
-			x_cur = _PosRandom.gameObject.transform.position.x + Random.value*Z_Width-Z_Width*0.5f;
+			x_cur = _PosRandom.gameObject.transform.position.x + Random.value*X_Width-X_Width*0.5f;
 			y_cur = _PosRandom.gameObject.transform.position.y;
 			Z_cur =_PosRandom.gameObject.transform.position.z;
 
