@@ -14,8 +14,8 @@ public class RoadLoop : MonoBehaviour {
 
 		// The offset grows with Time.time, so the road texture keeps scrolling even while the game
 		// is paused.
-		float roadmap = Time.time*speed;
-		renderer.material.mainTextureOffset = new Vector2(0,-roadmap);
+		float offset = Time.time*speed;
+		renderer.material.mainTextureOffset = new Vector2(0,-offset);
 
 	}
 }
