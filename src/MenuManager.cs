@@ -43,7 +43,6 @@ public class MenuManager : MonoBehaviour
         HandleAudioBackground();
     }
 
-    //Process OK
     private void HandleAudioBackground()
     {
         if (isSoundOn)
